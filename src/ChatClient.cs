@@ -810,7 +810,7 @@ public class ChatClient:ClientBase {
 		}
 		if ( contacts.Status == "READY" ) {
 			chatvars.contacts = contacts.Contacts;
-			_InvokeChatEvent( "USER","RELIST",null,null );
+			_InvokeChatEvent( "CONTACT","RELIST",null,null );
 			// Same re-resolution as for users, against the new contacts array.
 			SelectedContact = SelectedContact;
 		} else {
