@@ -1,0 +1,102 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Windows.Forms;
+using LorriVex.Chat.ChatServer;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace LorriVex.Chat.WinClient.Tests {
+/// <summary>
+/// Starts the stand-in server in-process on a free loopback port, makes proxies and clients for
+/// it, and runs the Windows Forms message loop until what a test waits for has happened.
+/// </summary>
+public static class Harness {
+	public static readonly SoapHost Host;
+	static readonly string url;
+
+	static Harness() {
+		TcpListener probe = new TcpListener(IPAddress.Loopback,0);
+		probe.Start();
+		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+		probe.Stop();
+		Host = new SoapHost(port,Path.Combine(AppDomain.CurrentDomain.BaseDirectory,"seed.xml"));
+		Host.Start();
+		url = "http://127.0.0.1:" + port + "/";
+	}
+
+	public static ChatWebService Proxy(CookieContainer cookies) {
+		ChatWebService proxy = new ChatWebService();
+		proxy.Url = url;
+		proxy.CookieContainer = cookies;
+		return proxy;
+	}
+
+	/// <summary>A client that joins location, connected (CONNECTION READY) unless told not to wait.</summary>
+	public static Recorder Join(string location,CookieContainer cookies = null,bool wait = true) {
+		Recorder recorder = new Recorder(new ChatClient(Proxy(cookies)));
+		recorder.Client.SetClient(Guid.NewGuid(),location,0);
+		recorder.Client.Connect();
+		if ( wait )
+			recorder.Wait("CONNECTION","READY");
+		return recorder;
+	}
+
+	/// <summary>Runs the message loop until done() or the timeout; returns done().</summary>
+	public static bool Pump(Func<bool> done,int timeout = 10000) {
+		DateTime end = DateTime.Now.AddMilliseconds(timeout);
+		using ( Timer timer = new Timer() ) {
+			timer.Interval = 20;
+			timer.Tick += delegate {
+				if ( done() || DateTime.Now > end ) {
+					timer.Stop();
+					Application.ExitThread();
+				}
+			};
+			timer.Start();
+			Application.Run();
+		}
+		return done();
+	}
+}
+
+/// <summary>Records a client's chat events; Wait finds them in order.</summary>
+public class Recorder {
+	public readonly ChatClient Client;
+	public readonly ArrayList Events = new ArrayList();
+	int _seen;
+
+	public Recorder(ChatClient client) {
+		Client = client;
+		client.ChatEvent += delegate(string name,string type,object info1,object info2,object info3) {
+			Events.Add(new object[] {name,type,info1,info2});
+		};
+	}
+
+	object[] Next(string name,string type,Predicate<object> match) {
+		for ( int i = _seen;i < Events.Count;i++ ) {
+			object[] e = (object[])Events[ i ];
+			if ( (string)e[ 0 ] == name && (string)e[ 1 ] == type && (match == null || match(e[ 2 ])) ) {
+				_seen = i + 1;
+				return e;
+			}
+		}
+		return null;
+	}
+	/// <summary>The next event of that name and type after the last one waited for, info1 first.</summary>
+	public object[] Wait(string name,string type,Predicate<object> match = null) {
+		object[] found = null;
+		Harness.Pump(() => found != null || (found = Next(name,type,match)) != null);
+		Assert.True(found != null,"no " + name + " " + type + " event");
+		return found;
+	}
+	/// <summary>Pumps for ms and says whether such an event came.</summary>
+	public bool Comes(string name,string type,int ms) {
+		bool came = false;
+		return Harness.Pump(() => came || (came = Next(name,type,null) != null),ms);
+	}
+}
+}
