@@ -95,11 +95,11 @@ namespace LorriVex.Chat.WinClient
                 // written "_AAg".
                 code = (int)c;
                 int num3 = code % 0x3e;
-                // 0xf44 is 3844 = 62*62, so num2 is the multiple of 3844 and num4 the top digit;
+                // 0xf04 is 3844 = 62*62, so num2 is the multiple of 3844 and num4 the top digit;
                 // num1 is the middle digit.
-                int num2 = code - (code % 0xf44);
+                int num2 = code - (code % 0xf04);
                 int num1 = ((code - num2) - num3) / 0x3e;
-                int num4 = (int)(num2 / 0xf44);
+                int num4 = (int)(num2 / 0xf04);
 
                 sb.Append(Code62Chars[num4]);
                 sb.Append(Code62Chars[num1]);
