@@ -81,11 +81,11 @@ public class SoapHost {
 				reply[ 0 ].MemberName = method.Name + "Result";
 				reply[ 0 ].MemberType = method.ReturnType;
 			}
-			XmlMapping[] mappings = new XmlMapping[] {
-				importer.ImportMembersMapping(method.Name,Ns,request,true),
-				importer.ImportMembersMapping(method.Name + "Response",Ns,reply,true)
+			// One mapping a call: Mono refuses two empty ones (no parameters, void) in one call.
+			pair = new XmlSerializer[] {
+				XmlSerializer.FromMappings(new XmlMapping[] {importer.ImportMembersMapping(method.Name,Ns,request,true)})[ 0 ],
+				XmlSerializer.FromMappings(new XmlMapping[] {importer.ImportMembersMapping(method.Name + "Response",Ns,reply,true)})[ 0 ]
 			};
-			pair = XmlSerializer.FromMappings(mappings);
 			_serializers[ method.Name ] = pair;
 			return pair;
 		}
@@ -125,13 +125,15 @@ public class SoapHost {
 				}
 				if ( Service.SessionId != sessionid )
 					response.Headers.Add("Set-Cookie",SessionCookie + "=" + Service.SessionId + "; path=/");
+				// Written under the lock, so no other call changes what the reply holds meanwhile.
+				serializers[ 1 ].Serialize(writer,method.ReturnType == typeof(void) ? new object[0] : new object[] {result});
 			}
-			serializers[ 1 ].Serialize(writer,method.ReturnType == typeof(void) ? new object[0] : new object[] {result});
 		}
 		catch (Exception e) {
 			writer.WriteStartElement("soap","Fault",SoapNs);
 			writer.WriteElementString("faultcode","soap:Server");
 			writer.WriteElementString("faultstring",e.Message);
+			writer.WriteElementString("detail","");
 			writer.WriteEndElement();
 			response.StatusCode = 500;
 		}
