@@ -28,6 +28,9 @@ public class Connection {
 	public Room Room;
 	public ArrayList Items = new ArrayList();
 	public bool IsTyping;
+	/// <summary>The pending invitation, from Inviter.</summary>
+	public ChatCommand Command;
+	public Connection Inviter;
 }
 
 public partial class ChatService {
@@ -38,6 +41,7 @@ public partial class ChatService {
 	ArrayList _instants = new ArrayList();
 	int _itemid;
 	int _guests;
+	int _locations;
 	Session _session;
 	string _address;
 
@@ -78,6 +82,18 @@ public partial class ChatService {
 		if ( connection != null )
 			connection.IsTyping = cookie.IsTyping;
 		return connection;
+	}
+	/// <summary>
+	/// A ChatResponse for a call on the cookie's connection: NOTLOGIN when it is unknown, else
+	/// READY, or ERROR with the message that the operation returns.
+	/// </summary>
+	ChatResponse Answer(ChatCookie cookie,Func<Connection,string> operation) {
+		ChatResponse response = new ChatResponse();
+		Connection connection = Find(cookie);
+		if ( connection == null )
+			return Reply(response,"NOTLOGIN");
+		response.StatusMessage = operation(connection);
+		return Reply(response,response.StatusMessage == null ? "READY" : "ERROR");
 	}
 	Connection Known(ChatCookie cookie) {
 		Connection connection = Find(cookie);
@@ -140,6 +156,13 @@ public partial class ChatService {
 		for ( int i = 0;i < users.Length;i++ )
 			users[ i ] = UserOf((Connection)room.Members[ i ]);
 		return users;
+	}
+	Connection Named(string displayname) {
+		foreach ( Connection connection in _connections.Values ) {
+			if ( connection.Info.DisplayName == displayname )
+				return connection;
+		}
+		return null;
 	}
 	Connection Online(int userid) {
 		foreach ( Connection connection in _connections.Values ) {
@@ -311,8 +334,7 @@ public partial class ChatService {
 	/// as an offline instant message. Else to the whole room. Never to one who blocks the sender.
 	/// </summary>
 	string Deliver(Connection from,ChatMessage message) {
-		message.Sender = UserOf(from);
-		message.MessageTime = DateTime.Now;
+		Stamp(from,message);
 		Connection to = null;
 		foreach ( Connection member in from.Room.Members ) {
 			if ( message.ToUser != null && ChatClient.UserEquals(UserOf(member),message.ToUser) )
@@ -330,16 +352,205 @@ public partial class ChatService {
 			KeepInstant(message,true);
 			return "SENDASOFFLINE";
 		}
-		foreach ( Connection member in from.Room.Members ) {
+		Broadcast(from.Room,message);
+		return "READY";
+	}
+	static ChatMessage Stamp(Connection from,ChatMessage message) {
+		message.Sender = UserOf(from);
+		message.MessageTime = DateTime.Now;
+		return message;
+	}
+	/// <summary>A public message: to everyone in the room who does not block the sender.</summary>
+	void Broadcast(Room room,ChatMessage message) {
+		foreach ( Connection member in room.Members ) {
 			if ( !Blocks(member,message.Sender) )
 				Post(member,"MESSAGE","NEW",message);
 		}
-		from.Room.Messages.Add(message);
-		return "READY";
+		room.Messages.Add(message);
 	}
 	/// <summary>Keeps a private message as {message, offline} for GetInstantMessgages.</summary>
 	void KeepInstant(ChatMessage message,bool offline) {
 		_instants.Add(new object[] {message,offline});
+	}
+	/// <summary>To imtouser alone when given, else to the room.</summary>
+	public ChatResponse SendEmotion(ChatCookie cookie,string text,string imtouser) {
+		return Answer(cookie,me => {
+			ChatMessage message = Stamp(me,new ChatMessage());
+			message.MessageType = "EMOTION";
+			message.MessageText = text;
+			if ( string.IsNullOrEmpty(imtouser) ) {
+				Broadcast(me.Room,message);
+				return null;
+			}
+			Connection to = Named(imtouser);
+			if ( to == null )
+				return "No such user online: " + imtouser;
+			message.ToUser = UserOf(to);
+			if ( !Blocks(to,message.Sender) )
+				Post(to,"MESSAGE","NEW",message);
+			return null;
+		});
+	}
+	/// <summary>
+	/// The private messages between me and targetid, numbered from 1 as kept: only offline ones
+	/// when offlineonly, only numbers below maxid when maxid &gt; 0, the last count, oldest first.
+	/// </summary>
+	public ChatMessage[] GetInstantMessgages(ChatCookie cookie,int targetid,bool offlineonly,int maxid,int count) {
+		int me = Known(cookie).Info.UserId;
+		ArrayList found = new ArrayList();
+		int number = 0;
+		foreach ( object[] kept in _instants ) {
+			ChatMessage message = (ChatMessage)kept[ 0 ];
+			int from = message.Sender.UserId;
+			int to = message.ToUser.UserId;
+			if ( !(from == me && to == targetid || from == targetid && to == me) )
+				continue;
+			number++;
+			if ( (!offlineonly || (bool)kept[ 1 ]) && (maxid <= 0 || number < maxid) )
+				found.Add(message);
+		}
+		int skip = Math.Max(0,found.Count - Math.Max(0,count));
+		return (ChatMessage[])found.GetRange(skip,found.Count - skip).ToArray(typeof(ChatMessage));
+	}
+	/// <summary>Operators only: the file's name, without its folder, and size to the room.</summary>
+	public ChatResponse OperatorSendFile(ChatCookie cookie,string filename,string filemime,byte[] filedata) {
+		return Answer(cookie,me => {
+			if ( !me.Info.IsOperator )
+				return "Only operators send files.";
+			ChatMessage message = Stamp(me,new ChatMessage());
+			message.MessageType = "FILE";
+			message.MessageText = filename.Substring(filename.LastIndexOfAny(new char[] {'/','\\'}) + 1) + " (" + filedata.Length + " bytes)";
+			Broadcast(me.Room,message);
+			return null;
+		});
+	}
+	#endregion
+
+	#region Properties and presence
+	public void SetPublicProperty(ChatCookie cookie,string name,string val) {
+		Connection me = Known(cookie);
+		me.Info.PublicProperties[ name ] = val;
+		PostRoom(me.Room,null,"USER","UPDATE",UserOf(me));
+	}
+	public void SetPrivateProperty(ChatCookie cookie,string name,string val) {
+		Connection me = Known(cookie);
+		me.Info.PrivateProperties[ name ] = val;
+		Post(me,"MYINFO","UPDATE",me.Info);
+	}
+	/// <summary>The signed-in account's private property "Skin".</summary>
+	public void SaveSkin(string skin) {
+		if ( _session.Account == null )
+			throw new InvalidOperationException("NOTLOGON");
+		_session.Account.PrivateProperties[ "Skin" ] = skin;
+	}
+	public ChatResponse SetOnlineStatus(ChatCookie cookie,string status) {
+		return Answer(cookie,me => {
+			me.Info.OnlineStatus = status;
+			PostRoom(me.Room,null,"USER","UPDATE",UserOf(me));
+			PostWatchers(me,"UPDATE");
+			return null;
+		});
+	}
+	#endregion
+
+	#region Contacts
+	/// <summary>Sets my relation to an account, or with null removes it, and tells me as fits.</summary>
+	string Relate(Connection me,int userid,string relation) {
+		Account account = AccountOf(userid);
+		if ( account == null || me.Account == null )
+			return "No such account, or not signed in.";
+		bool had = me.Account.Relations.ContainsKey(userid);
+		if ( relation == null && !had )
+			return null;
+		if ( relation != null )
+			me.Account.Relations[ userid ] = relation;
+		ChatContact contact = ContactOf(me.Account,account);
+		if ( relation == null )
+			me.Account.Relations.Remove(userid);
+		Post(me,"CONTACT",relation == null ? "REMOVE" : had ? "UPDATE" : "ADD",contact);
+		return null;
+	}
+	public ChatResponse AddContact(ChatCookie cookie,int userid) {
+		return Answer(cookie,me => Relate(me,userid,"Contact"));
+	}
+	public ChatResponse RemoveContact(ChatCookie cookie,int userid) {
+		return Answer(cookie,me => me.Account != null && me.Account.Relations.ContainsKey(userid) ? Relate(me,userid,null) : "Not a contact.");
+	}
+	public ChatResponse BlockContact(ChatCookie cookie,int userid,bool block,bool keepcontact) {
+		return Answer(cookie,me => Relate(me,userid,block ? "Blocked" : keepcontact ? "Contact" : null));
+	}
+	#endregion
+
+	#region Private chat
+	/// <summary>COMMAND NEW to the online user of that name, whose current command it becomes.</summary>
+	string Invite(Connection me,string username,int locationid) {
+		Connection to = Named(username);
+		if ( to == null )
+			return "No such user online: " + username;
+		to.Command = Command("INVITE",me.Info.DisplayName,"Private",locationid.ToString());
+		to.Inviter = me;
+		Post(to,"COMMAND","NEW",to.Command);
+		return null;
+	}
+	static ChatCommand Command(string name,params string[] arguments) {
+		ChatCommand command = new ChatCommand();
+		command.Name = name;
+		command.Arguments = arguments;
+		return command;
+	}
+	public ChatResponse InvitePrivateChat(ChatCookie cookie,string username) {
+		return Answer(cookie,me => Invite(me,username,++_locations));
+	}
+	public ChatResponse InviteIntoPrivate(ChatCookie cookie,string username) {
+		return Answer(cookie,me => me.Room.Channel.Location != "Private" ? "Not in a private room." : Invite(me,username,me.Room.Channel.LocationId));
+	}
+	public ChatResponse AcceptPrivateChat(ChatCookie cookie) {
+		return Answer(cookie,me => {
+			if ( me.Command == null )
+				return "Nothing to accept.";
+			ChatCommand accept = Command("ACCEPT",me.Info.DisplayName,"Private",me.Command.Arguments[ 2 ]);
+			Post(me.Inviter,"COMMAND","NEW",accept);
+			Post(me,"COMMAND","NEW",accept);
+			me.Command = null;
+			return null;
+		});
+	}
+	public ChatResponse RejectCurrentCommand(ChatCookie cookie) {
+		return Answer(cookie,me => {
+			if ( me.Command == null )
+				return "Nothing to reject.";
+			Post(me.Inviter,"COMMAND","NEW",Command("REJECT",me.Info.DisplayName));
+			me.Command = null;
+			return null;
+		});
+	}
+	#endregion
+
+	#region Room administration
+	/// <summary>Admins only: ChannelName, Locked, AllowAnonymous or Silence; CHANNEL UPDATE to the room.</summary>
+	public ChatResponse AdminChangeChannelOption(ChatCookie cookie,string name,string val) {
+		return Answer(cookie,me => {
+			if ( !me.Info.IsAdmin )
+				return "Only admins change the room.";
+			switch ( name ) {
+				case "ChannelName":
+					me.Room.Channel.ChannelName = val;
+					break;
+				case "Locked":
+					me.Room.Channel.Locked = bool.Parse(val);
+					break;
+				case "AllowAnonymous":
+					me.Room.Channel.AllowAnonymous = bool.Parse(val);
+					break;
+				case "Silence":
+					me.Room.Silence = bool.Parse(val);
+					break;
+				default:
+					return "Unknown option: " + name;
+			}
+			PostRoom(me.Room,null,"CHANNEL","UPDATE",me.Room.Channel);
+			return null;
+		});
 	}
 	#endregion
 }
