@@ -35,10 +35,28 @@ public static class Harness {
 		return proxy;
 	}
 
+	/// <summary>Cookies of a session signed in as that account.</summary>
+	public static CookieContainer SignIn(string username,string password) {
+		CookieContainer cookies = new CookieContainer();
+		ChatWebService proxy = Proxy(cookies);
+		proxy.SupportInit();
+		Assert.True(proxy.SupportLogin(username,password));
+		return cookies;
+	}
+
+	/// <summary>The cookie a caller of the proxy's chat calls builds for a client.</summary>
+	public static ChatCookie CookieOf(ChatClient client) {
+		ChatCookie cookie = new ChatCookie();
+		cookie.ClientId = client.ClientId;
+		cookie.Location = client.Location;
+		cookie.LocationId = client.LocationId;
+		return cookie;
+	}
+
 	/// <summary>A client that joins location, connected (CONNECTION READY) unless told not to wait.</summary>
-	public static Recorder Join(string location,CookieContainer cookies = null,bool wait = true) {
+	public static Recorder Join(string location,CookieContainer cookies = null,bool wait = true,int locationid = 0) {
 		Recorder recorder = new Recorder(new ChatClient(Proxy(cookies)));
-		recorder.Client.SetClient(Guid.NewGuid(),location,0);
+		recorder.Client.SetClient(Guid.NewGuid(),location,locationid);
 		recorder.Client.Connect();
 		if ( wait )
 			recorder.Wait("CONNECTION","READY");

@@ -1,11 +1,10 @@
 using System;
-using System.Net;
 using Xunit;
 
 namespace LorriVex.Chat.WinClient.Tests {
 /// <summary>Joining a room, live updates, sending messages and relisting, through ChatClient.</summary>
 public class RoomTests {
-	static string NewRoom() {
+	public static string NewRoom() {
 		return "Room" + Guid.NewGuid().ToString("N");
 	}
 
@@ -54,11 +53,7 @@ public class RoomTests {
 		other.Client.Disconnect(false);
 		me.Wait("USER","LEAVE");
 
-		ChatCookie cookie = new ChatCookie();
-		cookie.ClientId = me.Client.ClientId;
-		cookie.Location = me.Client.Location;
-		cookie.LocationId = me.Client.LocationId;
-		Harness.Proxy(null).Disconnect(cookie);
+		Harness.Proxy(null).Disconnect(Harness.CookieOf(me.Client));
 		me.Wait("CONNECTION","NOTLOGIN");
 		Assert.False(me.Client.IsConnected());
 		Assert.False(me.Comes("TYPINGUSERS","UPDATE",1500));
