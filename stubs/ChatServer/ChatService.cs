@@ -28,6 +28,8 @@ public class Connection {
 	public Room Room;
 	public ArrayList Items = new ArrayList();
 	public bool IsTyping;
+	/// <summary>Set when this is a support customer's connection.</summary>
+	public Visit Visit;
 	/// <summary>The pending invitation, from Inviter.</summary>
 	public ChatCommand Command;
 	public Connection Inviter;
@@ -104,18 +106,23 @@ public partial class ChatService {
 	#endregion
 
 	#region Sync items
+	/// <summary>
+	/// Queues a sync item with the next ItemId, carrying info in its field of info's own type
+	/// (a ChatMyInfo goes to MyInfo, a ChatUser to User).
+	/// </summary>
+	void Queue(ArrayList items,object item,string name,string type,object info) {
+		Type itemtype = item.GetType();
+		itemtype.GetField("ItemId").SetValue(item,++_itemid);
+		itemtype.GetField("SyncName").SetValue(item,name);
+		itemtype.GetField("SyncType").SetValue(item,type);
+		foreach ( FieldInfo field in itemtype.GetFields() ) {
+			if ( info != null && field.FieldType == info.GetType() )
+				field.SetValue(item,info);
+		}
+		items.Add(item);
+	}
 	void Post(Connection to,string name,string type,object info) {
-		ChatSyncItem item = new ChatSyncItem();
-		item.ItemId = ++_itemid;
-		item.SyncName = name;
-		item.SyncType = type;
-		item.Message = info as ChatMessage;
-		item.MyInfo = info as ChatMyInfo;
-		item.User = item.MyInfo == null ? info as ChatUser : null;
-		item.Contact = info as ChatContact;
-		item.Channel = info as ChatChannel;
-		item.Command = info as ChatCommand;
-		to.Items.Add(item);
+		Queue(to.Items,new ChatSyncItem(),name,type,info);
 	}
 	void PostRoom(Room room,Connection except,string name,string type,object info) {
 		foreach ( Connection member in room.Members ) {
@@ -219,6 +226,9 @@ public partial class ChatService {
 		if ( string.IsNullOrEmpty(cookie.Location) )
 			return Reply(response,"NOTENABLE");
 		Account account = _session.Account;
+		bool customer = account == null && cookie.Location == "Support";
+		if ( customer )
+			cookie.LocationId = ++_locations;
 		Room room = RoomOf(cookie.Location,cookie.LocationId);
 		if ( room.Channel.Locked && (account == null || !account.IsAdmin) )
 			return Reply(response,"LOCKED");
@@ -253,6 +263,8 @@ public partial class ChatService {
 		room.Members.Add(connection);
 		_connections[ cookie.ClientId ] = connection;
 		PostWatchers(connection,"JOIN");
+		if ( customer )
+			Arrive(connection);
 
 		response.Cookie = cookie;
 		response.ServerTime = DateTime.Now;
@@ -269,6 +281,8 @@ public partial class ChatService {
 		connection.Room.Members.Remove(connection);
 		PostRoom(connection.Room,null,"USER","LEAVE",UserOf(connection));
 		PostWatchers(connection,"LEAVE");
+		if ( connection.Visit != null )
+			Depart(connection.Visit);
 	}
 	public void Disconnect(ChatCookie cookie) {
 		Leave(Known(cookie));
