@@ -9,11 +9,6 @@ namespace LorriVex.Chat.WinClient.Tests {
 public class AccountTests {
 	static ChatWebService proxy = Harness.Proxy(null);
 
-	static void Leave(params Recorder[] recorders) {
-		foreach ( Recorder r in recorders )
-			r.Client.Disconnect(true);
-	}
-
 	[Fact]
 	public void SignInJoinsAsTheAccount() {
 		CookieContainer cookies = new CookieContainer();
@@ -39,7 +34,7 @@ public class AccountTests {
 
 		support.SupportInit();
 		Assert.False(support.SupportIsLogon());
-		Leave(admin,bob,guest);
+		Harness.Leave(admin,bob,guest);
 	}
 
 	[Fact]
@@ -61,7 +56,7 @@ public class AccountTests {
 		me.Wait("MYINFO","UPDATE");
 		Assert.Equal("secret",me.Client.MyInfo.PrivateProperties[ "my note" ]);
 		Assert.Null(seen.PublicProperties[ "my note" ]);
-		Leave(me,other);
+		Harness.Leave(me,other);
 
 		Recorder unknown = new Recorder(new ChatClient(Harness.Proxy(null)));
 		unknown.Client.SetPublicProperty("Mood","happy");
@@ -102,7 +97,7 @@ public class AccountTests {
 		Assert.Equal("ERROR",proxy.InviteIntoPrivate(Harness.CookieOf(a.Client),c.Client.MyInfo.DisplayName).Status);
 		Assert.Equal("ERROR",proxy.AcceptPrivateChat(Harness.CookieOf(c.Client)).Status);
 		Assert.Equal("ERROR",proxy.RejectCurrentCommand(Harness.CookieOf(c.Client)).Status);
-		Leave(a,b,c,pa,pb);
+		Harness.Leave(a,b,c,pa,pb);
 	}
 
 	[Fact]
@@ -123,7 +118,7 @@ public class AccountTests {
 		Assert.Throws<Exception>(() => op.Client.OperatorSendFile(file));
 		Assert.False(guest.Comes("MESSAGE","NEW",1000));
 		File.Delete(file);
-		Leave(op,guest);
+		Harness.Leave(op,guest);
 	}
 
 	[Fact]
@@ -157,7 +152,7 @@ public class AccountTests {
 		Assert.Equal("ERROR",proxy.AddContact(cookie,99).Status);
 		Recorder guest = Harness.Join(room);
 		Assert.Equal("ERROR",proxy.AddContact(Harness.CookieOf(guest.Client),2).Status);
-		Leave(carol,bob,guest);
+		Harness.Leave(carol,bob,guest);
 	}
 
 	[Fact]
@@ -193,7 +188,7 @@ public class AccountTests {
 		Assert.Equal("m1,m2,m3",texts(true,0,10));
 		Assert.Equal("m1,m2",texts(true,3,10));
 		Assert.Equal("m3,m4",texts(false,0,2));
-		Leave(admin,guest,third,online);
+		Harness.Leave(admin,guest,third,online);
 	}
 
 	[Fact]
@@ -217,13 +212,13 @@ public class AccountTests {
 		proxy.AdminChangeChannelOption(cookie,"Locked","false");
 		proxy.AdminChangeChannelOption(cookie,"AllowAnonymous","false");
 		Harness.Join(room,null,false).Wait("CONNECTION","NOTLOGON");
-		Leave(admin,guest);
+		Harness.Leave(admin,guest);
 
 		Harness.Proxy(cookies).SaveSkin("Dark");
 		Recorder again = Harness.Join(RoomTests.NewRoom(),cookies);
 		Assert.Equal("Dark",again.Client.MyInfo.PrivateProperties[ "Skin" ]);
 		Assert.Throws<SoapException>(() => proxy.SaveSkin("Light"));
-		Leave(again);
+		Harness.Leave(again);
 	}
 }
 }

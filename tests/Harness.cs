@@ -63,6 +63,11 @@ public static class Harness {
 		return recorder;
 	}
 
+	public static void Leave(params Recorder[] recorders) {
+		foreach ( Recorder r in recorders )
+			r.Client.Disconnect(true);
+	}
+
 	/// <summary>Runs the message loop until done() or the timeout; returns done().</summary>
 	public static bool Pump(Func<bool> done,int timeout = 10000) {
 		DateTime end = DateTime.Now.AddMilliseconds(timeout);

@@ -31,8 +31,7 @@ public class RoomTests {
 		other.Wait("CONNECTION","DISCONNECT");
 		Assert.Equal(other.Client.MyInfo.DisplayName,((ChatUser)me.Wait("USER","LEAVE")[ 2 ]).DisplayName);
 		Assert.Equal(2,me.Client.Users.Length);
-		first.Client.Disconnect(true);
-		me.Client.Disconnect(true);
+		Harness.Leave(first,me);
 
 		Recorder refused = Harness.Join("",null,false);
 		refused.Wait("CONNECTION","NOTENABLE");
@@ -85,8 +84,7 @@ public class RoomTests {
 		Assert.True(me.Client.SendMessage("",null,null));
 		me.Wait("MESSAGE","ERROR");
 		Assert.False(third.Comes("MESSAGE","NEW",1000));
-		foreach ( Recorder r in new Recorder[] {me,friend,third} )
-			r.Client.Disconnect(true);
+		Harness.Leave(me,friend,third);
 	}
 
 	[Fact]
@@ -105,8 +103,7 @@ public class RoomTests {
 		me.Client.RelistContacts();
 		me.Wait("CONTACT","RELIST");
 		Assert.Empty(me.Client.Contacts);
-		me.Client.Disconnect(true);
-		other.Client.Disconnect(true);
+		Harness.Leave(me,other);
 	}
 
 	[Fact]

@@ -89,11 +89,11 @@ public partial class ChatService {
 	/// A ChatResponse for a call on the cookie's connection: NOTLOGIN when it is unknown, else
 	/// READY, or ERROR with the message that the operation returns.
 	/// </summary>
-	ChatResponse Answer(ChatCookie cookie,Func<Connection,string> operation) {
-		ChatResponse response = new ChatResponse();
+	T Answer<T>(ChatCookie cookie,T response,Func<Connection,string> operation) where T : ChatResponse {
 		Connection connection = Find(cookie);
 		if ( connection == null )
 			return Reply(response,"NOTLOGIN");
+		response.Cookie = connection.Cookie;
 		response.StatusMessage = operation(connection);
 		return Reply(response,response.StatusMessage == null ? "READY" : "ERROR");
 	}
@@ -289,36 +289,30 @@ public partial class ChatService {
 	}
 	public ChatSyncResponse Sync(ChatCookie cookie) {
 		ChatSyncResponse response = new ChatSyncResponse();
-		Connection connection = Find(cookie);
-		if ( connection == null )
-			return Reply(response,"NOTLOGIN");
-		ArrayList typing = new ArrayList();
-		foreach ( Connection member in connection.Room.Members ) {
-			if ( member != connection && member.IsTyping )
-				typing.Add(member.Info.DisplayName);
-		}
-		response.Cookie = connection.Cookie;
-		response.Items = Take(connection);
-		response.TypingUsers = (string[])typing.ToArray(typeof(string));
-		return Reply(response,"READY");
+		return Answer(cookie,response,me => {
+			ArrayList typing = new ArrayList();
+			foreach ( Connection member in me.Room.Members ) {
+				if ( member != me && member.IsTyping )
+					typing.Add(member.Info.DisplayName);
+			}
+			response.Items = Take(me);
+			response.TypingUsers = (string[])typing.ToArray(typeof(string));
+			return null;
+		});
 	}
 	public ChatLoadUsersResponse LoadUsers(ChatCookie cookie) {
 		ChatLoadUsersResponse response = new ChatLoadUsersResponse();
-		Connection connection = Find(cookie);
-		if ( connection == null )
-			return Reply(response,"NOTLOGIN");
-		response.Cookie = connection.Cookie;
-		response.Users = UsersOf(connection.Room);
-		return Reply(response,"READY");
+		return Answer(cookie,response,me => {
+			response.Users = UsersOf(me.Room);
+			return null;
+		});
 	}
 	public ChatLoadContactsResponse LoadContacts(ChatCookie cookie) {
 		ChatLoadContactsResponse response = new ChatLoadContactsResponse();
-		Connection connection = Find(cookie);
-		if ( connection == null )
-			return Reply(response,"NOTLOGIN");
-		response.Cookie = connection.Cookie;
-		response.Contacts = ContactsOf(connection.Account);
-		return Reply(response,"READY");
+		return Answer(cookie,response,me => {
+			response.Contacts = ContactsOf(me.Account);
+			return null;
+		});
 	}
 	#endregion
 
@@ -388,7 +382,7 @@ public partial class ChatService {
 	}
 	/// <summary>To imtouser alone when given, else to the room.</summary>
 	public ChatResponse SendEmotion(ChatCookie cookie,string text,string imtouser) {
-		return Answer(cookie,me => {
+		return Answer(cookie,new ChatResponse(),me => {
 			ChatMessage message = Stamp(me,new ChatMessage());
 			message.MessageType = "EMOTION";
 			message.MessageText = text;
@@ -428,7 +422,7 @@ public partial class ChatService {
 	}
 	/// <summary>Operators only: the file's name, without its folder, and size to the room.</summary>
 	public ChatResponse OperatorSendFile(ChatCookie cookie,string filename,string filemime,byte[] filedata) {
-		return Answer(cookie,me => {
+		return Answer(cookie,new ChatResponse(),me => {
 			if ( !me.Info.IsOperator )
 				return "Only operators send files.";
 			ChatMessage message = Stamp(me,new ChatMessage());
@@ -458,7 +452,7 @@ public partial class ChatService {
 		_session.Account.PrivateProperties[ "Skin" ] = skin;
 	}
 	public ChatResponse SetOnlineStatus(ChatCookie cookie,string status) {
-		return Answer(cookie,me => {
+		return Answer(cookie,new ChatResponse(),me => {
 			me.Info.OnlineStatus = status;
 			PostRoom(me.Room,null,"USER","UPDATE",UserOf(me));
 			PostWatchers(me,"UPDATE");
@@ -485,13 +479,13 @@ public partial class ChatService {
 		return null;
 	}
 	public ChatResponse AddContact(ChatCookie cookie,int userid) {
-		return Answer(cookie,me => Relate(me,userid,"Contact"));
+		return Answer(cookie,new ChatResponse(),me => Relate(me,userid,"Contact"));
 	}
 	public ChatResponse RemoveContact(ChatCookie cookie,int userid) {
-		return Answer(cookie,me => me.Account != null && me.Account.Relations.ContainsKey(userid) ? Relate(me,userid,null) : "Not a contact.");
+		return Answer(cookie,new ChatResponse(),me => me.Account != null && me.Account.Relations.ContainsKey(userid) ? Relate(me,userid,null) : "Not a contact.");
 	}
 	public ChatResponse BlockContact(ChatCookie cookie,int userid,bool block,bool keepcontact) {
-		return Answer(cookie,me => Relate(me,userid,block ? "Blocked" : keepcontact ? "Contact" : null));
+		return Answer(cookie,new ChatResponse(),me => Relate(me,userid,block ? "Blocked" : keepcontact ? "Contact" : null));
 	}
 	#endregion
 
@@ -513,13 +507,13 @@ public partial class ChatService {
 		return command;
 	}
 	public ChatResponse InvitePrivateChat(ChatCookie cookie,string username) {
-		return Answer(cookie,me => Invite(me,username,++_locations));
+		return Answer(cookie,new ChatResponse(),me => Invite(me,username,++_locations));
 	}
 	public ChatResponse InviteIntoPrivate(ChatCookie cookie,string username) {
-		return Answer(cookie,me => me.Room.Channel.Location != "Private" ? "Not in a private room." : Invite(me,username,me.Room.Channel.LocationId));
+		return Answer(cookie,new ChatResponse(),me => me.Room.Channel.Location != "Private" ? "Not in a private room." : Invite(me,username,me.Room.Channel.LocationId));
 	}
 	public ChatResponse AcceptPrivateChat(ChatCookie cookie) {
-		return Answer(cookie,me => {
+		return Answer(cookie,new ChatResponse(),me => {
 			if ( me.Command == null )
 				return "Nothing to accept.";
 			ChatCommand accept = Command("ACCEPT",me.Info.DisplayName,"Private",me.Command.Arguments[ 2 ]);
@@ -530,7 +524,7 @@ public partial class ChatService {
 		});
 	}
 	public ChatResponse RejectCurrentCommand(ChatCookie cookie) {
-		return Answer(cookie,me => {
+		return Answer(cookie,new ChatResponse(),me => {
 			if ( me.Command == null )
 				return "Nothing to reject.";
 			Post(me.Inviter,"COMMAND","NEW",Command("REJECT",me.Info.DisplayName));
@@ -543,7 +537,7 @@ public partial class ChatService {
 	#region Room administration
 	/// <summary>Admins only: ChannelName, Locked, AllowAnonymous or Silence; CHANNEL UPDATE to the room.</summary>
 	public ChatResponse AdminChangeChannelOption(ChatCookie cookie,string name,string val) {
-		return Answer(cookie,me => {
+		return Answer(cookie,new ChatResponse(),me => {
 			if ( !me.Info.IsAdmin )
 				return "Only admins change the room.";
 			switch ( name ) {

@@ -218,53 +218,42 @@ public partial class ChatService {
 		});
 	}
 	/// <summary>
-	/// The customer and the console of operatorid for a call that hands on a customer, or an
-	/// error when either is missing.
+	/// A call that hands a customer on to the operator of operatorid: ERROR when the customer is
+	/// unknown or that operator has no console.
 	/// </summary>
-	string Handover(Guid customerid,int operatorid,out Visit visit,out SupportConsole console) {
-		visit = CustomerOf(customerid);
-		console = ConsoleOf(operatorid);
-		return visit == null ? "No such customer." : console == null ? "That operator has no console." : null;
-	}
-	public SupportResponse LSInviteOperator(int operatorid,Guid customerid,int locationid) {
+	SupportResponse Handover(Guid customerid,int operatorid,Action<Account,Visit,SupportConsole> operation) {
 		return LSAnswer(new SupportResponse(),me => {
-			Visit visit;
-			SupportConsole console;
-			string error = Handover(customerid,operatorid,out visit,out console);
-			if ( error != null )
-				return error;
-			Post(console,"COMMAND","NEW",Command("INVITE",me.DisplayName,customerid.ToString(),locationid.ToString()));
-			Log("INVITEOPERATOR",visit,me.DisplayName + " invited " + console.Account.DisplayName + ".");
+			Visit visit = CustomerOf(customerid);
+			SupportConsole console = ConsoleOf(operatorid);
+			if ( visit == null )
+				return "No such customer.";
+			if ( console == null )
+				return "That operator has no console.";
+			operation(me,visit,console);
 			return null;
 		});
 	}
+	public SupportResponse LSInviteOperator(int operatorid,Guid customerid,int locationid) {
+		return Handover(customerid,operatorid,(me,visit,console) => {
+			Post(console,"COMMAND","NEW",Command("INVITE",me.DisplayName,customerid.ToString(),locationid.ToString()));
+			Log("INVITEOPERATOR",visit,me.DisplayName + " invited " + console.Account.DisplayName + ".");
+		});
+	}
 	public SupportResponse LSTransferOperator(int operatorid,Guid customerid,int locationid) {
-		return LSAnswer(new SupportResponse(),me => {
-			Visit visit;
-			SupportConsole console;
-			string error = Handover(customerid,operatorid,out visit,out console);
-			if ( error != null )
-				return error;
+		return Handover(customerid,operatorid,(me,visit,console) => {
 			SetOperator(visit,console.Account);
 			PostConsoles("CUSTOMER","UPDATE",visit.Customer);
 			Post(console,"COMMAND","NEW",Command("TRANSFER",customerid.ToString(),locationid.ToString()));
 			Log("TRANSFEROPERATOR",visit,me.DisplayName + " handed " + visit.Customer.DisplayName + " to " + console.Account.DisplayName + ".");
-			return null;
 		});
 	}
 	public SupportResponse LSTransferCustomer(Guid customerid,int operatorid,int locationid) {
-		return LSAnswer(new SupportResponse(),me => {
-			Visit visit;
-			SupportConsole console;
-			string error = Handover(customerid,operatorid,out visit,out console);
-			if ( error != null )
-				return error;
+		return Handover(customerid,operatorid,(me,visit,console) => {
 			visit.Customer.LocationId = locationid;
 			SetOperator(visit,console.Account);
 			Post(visit.Connection,"COMMAND","NEW",Command("TRANSFER","Support",locationid.ToString()));
 			PostConsoles("CUSTOMER","UPDATE",visit.Customer);
 			Log("TRANSFERCUSTOMER",visit,me.DisplayName + " moved " + visit.Customer.DisplayName + " to room " + locationid + ".");
-			return null;
 		});
 	}
 	#endregion
