@@ -52,13 +52,13 @@ public partial class ChatService {
 	}
 
 	#region Request
-	public string SessionId {
+	internal string SessionId {
 		get {
 			return _session.Id;
 		}
 	}
 	/// <summary>Called by the host before each operation, under the service's lock.</summary>
-	public void BeginRequest(string sessionid,string address) {
+	internal void BeginRequest(string sessionid,string address) {
 		_session = sessionid == null ? null : (Session)_sessions[ sessionid ];
 		if ( _session == null )
 			NewSession();

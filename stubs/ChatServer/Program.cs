@@ -34,7 +34,7 @@ public class SoapHost {
 	const string SessionCookie = "ChatSessionId";
 	HttpListener _listener = new HttpListener();
 	Hashtable _serializers = new Hashtable();
-	public readonly ChatService Service;
+	readonly ChatService Service;
 
 	public SoapHost(int port,string seedfile) {
 		Service = new ChatService(seedfile);
@@ -103,7 +103,7 @@ public class SoapHost {
 		writer.WriteStartElement("soap","Body",SoapNs);
 		try {
 			string action = (context.Request.Headers[ "SOAPAction" ] ?? "").Trim('"');
-			MethodInfo method = typeof(ChatService).GetMethod(action.Substring(action.LastIndexOf('/') + 1));
+			MethodInfo method = typeof(ChatService).GetMethod(action.Substring(action.LastIndexOf('/') + 1),BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly);
 			if ( method == null )
 				throw new InvalidOperationException("Unknown operation: " + action);
 			XmlSerializer[] serializers = Serializers(method);
