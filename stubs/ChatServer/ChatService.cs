@@ -124,11 +124,9 @@ public partial class ChatService {
 	void Post(Connection to,string name,string type,object info) {
 		Queue(to.Items,new ChatSyncItem(),name,type,info);
 	}
-	void PostRoom(Room room,Connection except,string name,string type,object info) {
-		foreach ( Connection member in room.Members ) {
-			if ( member != except )
-				Post(member,name,type,info);
-		}
+	void PostRoom(Room room,string name,string type,object info) {
+		foreach ( Connection member in room.Members )
+			Post(member,name,type,info);
 	}
 	/// <summary>CONTACT items about me to every connection whose account has me as a contact.</summary>
 	void PostWatchers(Connection me,string type) {
@@ -259,7 +257,7 @@ public partial class ChatService {
 		cookie.LocationId = room.Channel.LocationId;
 		connection.Cookie = cookie;
 
-		PostRoom(room,null,"USER","JOIN",UserOf(connection));
+		PostRoom(room,"USER","JOIN",UserOf(connection));
 		room.Members.Add(connection);
 		_connections[ cookie.ClientId ] = connection;
 		PostWatchers(connection,"JOIN");
@@ -279,7 +277,7 @@ public partial class ChatService {
 	void Leave(Connection connection) {
 		_connections.Remove(connection.Cookie.ClientId);
 		connection.Room.Members.Remove(connection);
-		PostRoom(connection.Room,null,"USER","LEAVE",UserOf(connection));
+		PostRoom(connection.Room,"USER","LEAVE",UserOf(connection));
 		PostWatchers(connection,"LEAVE");
 		if ( connection.Visit != null )
 			Depart(connection.Visit);
@@ -438,7 +436,7 @@ public partial class ChatService {
 	public void SetPublicProperty(ChatCookie cookie,string name,string val) {
 		Connection me = Known(cookie);
 		me.Info.PublicProperties[ name ] = val;
-		PostRoom(me.Room,null,"USER","UPDATE",UserOf(me));
+		PostRoom(me.Room,"USER","UPDATE",UserOf(me));
 	}
 	public void SetPrivateProperty(ChatCookie cookie,string name,string val) {
 		Connection me = Known(cookie);
@@ -454,7 +452,7 @@ public partial class ChatService {
 	public ChatResponse SetOnlineStatus(ChatCookie cookie,string status) {
 		return Answer(cookie,new ChatResponse(),me => {
 			me.Info.OnlineStatus = status;
-			PostRoom(me.Room,null,"USER","UPDATE",UserOf(me));
+			PostRoom(me.Room,"USER","UPDATE",UserOf(me));
 			PostWatchers(me,"UPDATE");
 			return null;
 		});
@@ -556,7 +554,7 @@ public partial class ChatService {
 				default:
 					return "Unknown option: " + name;
 			}
-			PostRoom(me.Room,null,"CHANNEL","UPDATE",me.Room.Channel);
+			PostRoom(me.Room,"CHANNEL","UPDATE",me.Room.Channel);
 			return null;
 		});
 	}

@@ -121,7 +121,9 @@ public partial class ChatService {
 	public SupportSyncResponse LSSync() {
 		SupportSyncResponse response = new SupportSyncResponse();
 		return LSAnswer(response,me => {
-			SupportConsole console = MyConsole();
+			SupportConsole console = ConsoleOf(me.UserId);
+			if ( console == null )
+				return "No console: call LSConnect first.";
 			response.Items = (SupportSyncItem[])console.Items.ToArray(typeof(SupportSyncItem));
 			console.Items.Clear();
 			return null;
