@@ -15,7 +15,7 @@ namespace LorriVex.Chat.WinClient.Tests {
 /// it, and runs the Windows Forms message loop until what a test waits for has happened.
 /// </summary>
 public static class Harness {
-	public static readonly SoapHost Host;
+	static readonly SoapHost host;
 	static readonly string url;
 
 	static Harness() {
@@ -23,8 +23,8 @@ public static class Harness {
 		probe.Start();
 		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
 		probe.Stop();
-		Host = new SoapHost(port,Path.Combine(AppDomain.CurrentDomain.BaseDirectory,"seed.xml"));
-		Host.Start();
+		host = new SoapHost(port,Path.Combine(AppDomain.CurrentDomain.BaseDirectory,"seed.xml"));
+		host.Start();
 		url = "http://127.0.0.1:" + port + "/";
 	}
 

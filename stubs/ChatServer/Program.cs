@@ -34,18 +34,15 @@ public class SoapHost {
 	const string SessionCookie = "ChatSessionId";
 	HttpListener _listener = new HttpListener();
 	Hashtable _serializers = new Hashtable();
-	readonly ChatService Service;
+	readonly ChatService _service;
 
 	public SoapHost(int port,string seedfile) {
-		Service = new ChatService(seedfile);
+		_service = new ChatService(seedfile);
 		_listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
 	}
 	public void Start() {
 		_listener.Start();
 		_listener.BeginGetContext(OnContext,null);
-	}
-	public void Stop() {
-		_listener.Close();
 	}
 	void OnContext(IAsyncResult result) {
 		HttpListenerContext context;
@@ -115,16 +112,16 @@ public class SoapHost {
 			Cookie cookie = context.Request.Cookies[ SessionCookie ];
 			string sessionid = cookie == null ? null : cookie.Value;
 			object result;
-			lock ( Service ) {
-				Service.BeginRequest(sessionid,context.Request.RemoteEndPoint.Address.ToString());
+			lock ( _service ) {
+				_service.BeginRequest(sessionid,context.Request.RemoteEndPoint.Address.ToString());
 				try {
-					result = method.Invoke(Service,args);
+					result = method.Invoke(_service,args);
 				}
 				catch (TargetInvocationException e) {
 					throw e.InnerException;
 				}
-				if ( Service.SessionId != sessionid )
-					response.Headers.Add("Set-Cookie",SessionCookie + "=" + Service.SessionId + "; path=/");
+				if ( _service.SessionId != sessionid )
+					response.Headers.Add("Set-Cookie",SessionCookie + "=" + _service.SessionId + "; path=/");
 				// Written under the lock, so no other call changes what the reply holds meanwhile.
 				serializers[ 1 ].Serialize(writer,method.ReturnType == typeof(void) ? new object[0] : new object[] {result});
 			}
