@@ -472,7 +472,9 @@ public class ChatClient:ClientBase {
 				}
 				break;
 			case "NOTLOGIN":
+			case "NOTLOGON":
 			case "NEEDNAME":
+			case "LOCKED":
 			case "REACHMAX":
 			case "NEEDPASSWORD":
 			case "NOTENABLE":

@@ -3,6 +3,7 @@ using System.Collections;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Text;
 using System.Windows.Forms;
 using LorriVex.Chat.ChatServer;
 using Xunit;
@@ -19,13 +20,39 @@ public static class Harness {
 	static readonly string url;
 
 	static Harness() {
+		int port = FreePort();
+		host = new SoapHost(port,Path.Combine(AppDomain.CurrentDomain.BaseDirectory,"seed.xml"));
+		host.Start();
+		url = "http://127.0.0.1:" + port + "/";
+	}
+
+	static int FreePort() {
 		TcpListener probe = new TcpListener(IPAddress.Loopback,0);
 		probe.Start();
 		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
 		probe.Stop();
-		host = new SoapHost(port,Path.Combine(AppDomain.CurrentDomain.BaseDirectory,"seed.xml"));
-		host.Start();
-		url = "http://127.0.0.1:" + port + "/";
+		return port;
+	}
+
+	/// <summary>
+	/// A server that answers the next request on a free loopback port with a SOAP envelope around
+	/// body, then stops; returns its URL. For replies that the stand-in never gives.
+	/// </summary>
+	public static string AnswerOnce(string body) {
+		string at = "http://127.0.0.1:" + FreePort() + "/";
+		HttpListener listener = new HttpListener();
+		listener.Prefixes.Add(at);
+		listener.Start();
+		listener.BeginGetContext(delegate(IAsyncResult result) {
+			HttpListenerContext context = listener.EndGetContext(result);
+			byte[] reply = Encoding.UTF8.GetBytes("<soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\"><soap:Body>" + body + "</soap:Body></soap:Envelope>");
+			context.Response.ContentType = "text/xml; charset=utf-8";
+			context.Response.ContentLength64 = reply.Length;
+			context.Response.OutputStream.Write(reply,0,reply.Length);
+			context.Response.Close();
+			listener.Close();
+		},null);
+		return at;
 	}
 
 	public static ChatWebService Proxy(CookieContainer cookies) {

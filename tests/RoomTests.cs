@@ -56,6 +56,19 @@ public class RoomTests {
 		me.Wait("CONNECTION","NOTLOGIN");
 		Assert.False(me.Client.IsConnected());
 		Assert.False(me.Comes("TYPINGUSERS","UPDATE",1500));
+
+		// A sync answered with a status that Connect also ends on, as the stand-in never answers.
+		ChatWebService proxy = Harness.Proxy(null);
+		Recorder again = new Recorder(new ChatClient(proxy));
+		again.Client.SetClient(Guid.NewGuid(),room,0);
+		again.Client.Connect();
+		again.Wait("CONNECTION","READY");
+		ChatCookie cookie = Harness.CookieOf(again.Client);
+		proxy.Url = Harness.AnswerOnce("<SyncResponse xmlns=\"http://www.lorrivex.net/namespace/cutechat/\"><SyncResult>"
+			+ "<Status xmlns=\"http://www.chatvendor.example/namespace/livechat/\">NOTLOGON</Status></SyncResult></SyncResponse>");
+		again.Wait("CONNECTION","NOTLOGON");
+		Assert.False(again.Client.IsConnected());
+		Harness.Proxy(null).Disconnect(cookie);
 	}
 
 	[Fact]
