@@ -93,17 +93,17 @@ namespace LorriVex.Chat.WinClient
                 // Each escaped char becomes '_' plus three base-62 digits, most significant first;
                 // 62^3 = 238328 covers every UTF-16 value. Example: ' ' (32) gives digits 0,0,32,
                 // written "_AAg".
-                code = (int)c;
-                int num3 = code % 0x3e;
-                // 0xf04 is 3844 = 62*62, so num2 is the multiple of 3844 and num4 the top digit;
-                // num1 is the middle digit.
-                int num2 = code - (code % 0xf04);
-                int num1 = ((code - num2) - num3) / 0x3e;
-                int num4 = (int)(num2 / 0xf04);
+                code = c;
+                int low = code % 62;
+                // highpart is the multiple of 62*62 = 3844 in code, and high the top digit;
+                // middle is the middle digit.
+                int highpart = code - (code % (62 * 62));
+                int middle = ((code - highpart) - low) / 62;
+                int high = highpart / (62 * 62);
 
-                sb.Append(Code62Chars[num4]);
-                sb.Append(Code62Chars[num1]);
-                sb.Append(Code62Chars[num3]);
+                sb.Append(Code62Chars[high]);
+                sb.Append(Code62Chars[middle]);
+                sb.Append(Code62Chars[low]);
             }
             return sb.ToString();
         }
@@ -164,7 +164,7 @@ namespace LorriVex.Chat.WinClient
 
                 // Keys whose value is null are skipped, so they do not survive a save and reload.
                 if (value != null)
-                    writer.WriteAttributeString(Encode(key), this[key]);
+                    writer.WriteAttributeString(Encode(key), value);
             }
         }
         public void ReadXml(XmlReader reader)
