@@ -108,7 +108,7 @@ public class ChatClient:ClientBase {
 	/// name. Null equals only null.
 	/// </summary>
 	public static bool UserEquals(ChatIdentity user1,ChatIdentity user2) {
-		if ( (object)user1 == (object)user2 )
+		if ( user1 == user2 )
 			return true;
 		if ( user1 == null || user2 == null )
 			return false;
@@ -738,8 +738,7 @@ public class ChatClient:ClientBase {
 				if ( sendresponse.Items != null ) {
 					chatvars.cookie = sendresponse.Cookie;
 					for ( int i = 0;i < sendresponse.Items.Length;i++ ) {
-						ChatSyncItem syncitem = sendresponse.Items[ i ];
-						_Sync_HandleItem(syncitem);
+						_Sync_HandleItem(sendresponse.Items[ i ]);
 					}
 				}
 				break;
@@ -868,7 +867,7 @@ public class ChatClient:ClientBase {
 	}
 	#endregion
 
-	#region Command and Filem
+	#region Command and File
 	public void RejectCurrentCommand() {
 		s.BeginRejectCurrentCommand(chatvars.cookie,CreateAsyncCallback(_RejectCurrentCommand_Return),null);
 	}
@@ -913,11 +912,11 @@ public class ChatClient:ClientBase {
 			throw new Exception("File too large");
 
 		byte[] content;
-		using ( System.IO.FileStream s = new System.IO.FileStream(filename,System.IO.FileMode.Open,System.IO.FileAccess.Read) ) {
-			content = new byte[ s.Length ];
-			s.Read(content,0,content.Length);
+		using ( System.IO.FileStream stream = new System.IO.FileStream(filename,System.IO.FileMode.Open,System.IO.FileAccess.Read) ) {
+			content = new byte[ stream.Length ];
+			stream.Read(content,0,content.Length);
 		}
-		this.s.BeginOperatorSendFile(chatvars.cookie,filename,displayname,content,CreateAsyncCallback(_OperatorSendFile_Return),null);
+		s.BeginOperatorSendFile(chatvars.cookie,filename,displayname,content,CreateAsyncCallback(_OperatorSendFile_Return),null);
 	}
 	public void _OperatorSendFile_Return(IAsyncResult result) {
 		ChatResponse response;
